@@ -130,11 +130,11 @@ namespace PowerGuard
 			//
 			InitializeComponent();
 
-			// The assembly's full file name is cut back to its folder plus a trailing backslash,
+			// The assembly's full file name is cut back to its folder plus a trailing separator,
 			// e.g. "\Program Files\PG\PowerGuard.exe" becomes "\Program Files\PG\"; the session
 			// file path is built from it.
 			m_strPath = System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName;
-			m_strPath = m_strPath.Remove(m_strPath.LastIndexOf(@"\"), m_strPath.Length - m_strPath.LastIndexOf(@"\")) + @"\";
+			m_strPath = m_strPath.Remove(m_strPath.LastIndexOf(Path.DirectorySeparatorChar), m_strPath.Length - m_strPath.LastIndexOf(Path.DirectorySeparatorChar)) + Path.DirectorySeparatorChar;
 
 			//construct new instance of monitor
 			m_monitor = new Monitor(this);
@@ -190,13 +190,13 @@ namespace PowerGuard
 			// Defaults when nothing is stored: primary current, secondary temperature, and index 3
 			// of cmbNumber ("15") with seconds, so one reading every 15 s.
 			cmbSecondaryY.SelectedIndex = Convert.ToInt32(hkcu.GetValue("SecondaryY", 2));
+			txtCurrentThreshold.Text = Convert.ToString(hkcu.GetValue("CurrentThreshold", ""));
 			chkCurrentWarning.Checked = Convert.ToBoolean(hkcu.GetValue("CurrentWarning", false));
 			chkAutoStart.Checked = Convert.ToBoolean(hkcu.GetValue("AutoStart", false));
 			chkLogToFile.Checked = Convert.ToBoolean(hkcu.GetValue("LogToFile", false));
 			cmbCurrentSign.SelectedIndex = Convert.ToInt32(hkcu.GetValue("CurrentSign", 0));
 			cmbNumber.SelectedIndex = Convert.ToInt32(hkcu.GetValue("UpdateFreqNumber", 3));
 			cmbSecMin.SelectedIndex = Convert.ToInt32(hkcu.GetValue("UpdateFreqMinSec", 0));
-			txtCurrentThreshold.Text = Convert.ToString(hkcu.GetValue("CurrentThreshold", ""));
 			txtSessionTime.Text = "";
 
 			m_bAllowSaveSettings = true;
@@ -234,8 +234,8 @@ namespace PowerGuard
 			SetBatteryTemperature(status);
 			SetACLineStatus(status);
 			SetBatteryStatus(status);
-			// Must run before UpdateGraph: UpdateSessionTime only adds time once m_iCurrentCounter
-			// is non-zero, and UpdateGraph raises that counter, so the first reading of a session
+			// Must run before UpdateGraph: UpdateSessionTime only adds time once a series counter
+			// is non-zero, and UpdateGraph raises those counters, so the first reading of a session
 			// counts as zero seconds.
 			UpdateSessionTime();
 			
@@ -1258,7 +1258,7 @@ namespace PowerGuard
 			}
 
 			//take care of the offset on start
-			if (m_iCurrentCounter != 0)
+			if (m_iCurrentCounter + m_iVoltageCounter + m_iTemperatureCounter + m_iRemainingCounter != 0)
 				m_iSessionTime += m_monitor.GetUpdateFrequency();
 
 			// Splits total seconds into h:m:s, e.g. 3725 s gives 01:02:05.
@@ -1373,14 +1373,15 @@ namespace PowerGuard
 						break;
 				}
 				
-				//- store lenght PointData collections
+				//- store lenght PointData collections, each from the counter of its series
+				int[] iCounters = {m_iCurrentCounter, m_iVoltageCounter, m_iTemperatureCounter, m_iRemainingCounter};
 				if (dsYAxis1 != null)
-					bw.Write(Math.Min(m_iCurrentCounter, iMaxPoints-1));
+					bw.Write(Math.Min(iCounters[cmbPrimaryY.SelectedIndex], iMaxPoints-1));
 				else
 					bw.Write(0);
 
 				if (dsYAxis2 != null)
-					bw.Write(Math.Min(m_iCurrentCounter, iMaxPoints-1));
+					bw.Write(Math.Min(iCounters[cmbSecondaryY.SelectedIndex], iMaxPoints-1));
 				else
 					bw.Write(0);
 
@@ -1388,7 +1389,7 @@ namespace PowerGuard
 				if (dsYAxis1 != null)
 				{
 					int iHigher = 
-						Math.Min(m_iCurrentCounter, iMaxPoints-1);
+						Math.Min(iCounters[cmbPrimaryY.SelectedIndex], iMaxPoints-1);
 
 					// The loop writes iHigher + 1 points because iHigher is an index; capping it
 					// at iMaxPoints - 1 keeps it inside the 30-slot PointData array.
@@ -1405,7 +1406,7 @@ namespace PowerGuard
 				if (dsYAxis2 != null)
 				{
 					int iHigher = 
-						Math.Min(m_iCurrentCounter, iMaxPoints-1);
+						Math.Min(iCounters[cmbSecondaryY.SelectedIndex], iMaxPoints-1);
 
 					for (int i = 0; i <= iHigher; i++)
 					{
@@ -1592,8 +1593,8 @@ namespace PowerGuard
 		}
 
 		/// <summary>
-		/// Negates the stored primary current points so the existing history follows the newly
-		/// chosen sign convention.
+		/// Negates the stored points of each charted current series so the existing history
+		/// follows the newly chosen sign convention; stopped, the chart holds none.
 		/// </summary>
 		private void ChangeCurrentSigns()
 		{
@@ -1601,11 +1602,21 @@ namespace PowerGuard
 
 			m_mutex.WaitOne();
 			
-			for (int i = 0; i < m_iCurrentCounter; i++)
+			for (int i = 0; m_bMonitoring && i < m_iCurrentCounter; i++)
 			{
-				PointF point = (PointF)dsCurrent.PointData[i];
-				PointF newPoint = new PointF(point.X, point.Y * -1);
-				dsCurrent.PointData[i] = newPoint;
+				if (cmbPrimaryY.SelectedIndex == 0)
+				{
+					PointF point = (PointF)dsCurrent.PointData[i];
+					PointF newPoint = new PointF(point.X, point.Y * -1);
+					dsCurrent.PointData[i] = newPoint;
+				}
+
+				if (cmbSecondaryY.SelectedIndex == 0)
+				{
+					PointF point = (PointF)dsCurrent1.PointData[i];
+					PointF newPoint = new PointF(point.X, point.Y * -1);
+					dsCurrent1.PointData[i] = newPoint;
+				}
 			}
 
 			m_mutex.ReleaseMutex();
@@ -1677,6 +1688,8 @@ namespace PowerGuard
 				m_bCurrentWarning = false;
 				m_iCurrentWarningThreshold = int.MaxValue;
 			}
+
+			SaveSettings();
 		}
 
 		private void chkLogToFile_CheckStateChanged(object sender, 
@@ -2299,7 +2312,7 @@ namespace PowerGuard
 			this.chkCurrentWarning.Size = new System.Drawing.Size(136, 20);
 			this.chkCurrentWarning.TabIndex = 12;
 			this.chkCurrentWarning.Text = "Set current warning";
-			this.chkCurrentWarning.CheckStateChanged += new System.EventHandler(this.chkCurrentWarning_CheckStateChanged);
+			this.chkCurrentWarning.CheckedChanged += new System.EventHandler(this.chkCurrentWarning_CheckStateChanged);
 			// 
 			// cmbSecMin
 			// 
