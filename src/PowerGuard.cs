@@ -218,6 +218,7 @@ namespace PowerGuard
 				hkcu.SetValue("UpdateFreqNumber", cmbNumber.SelectedIndex);
 				hkcu.SetValue("UpdateFreqMinSec", cmbSecMin.SelectedIndex);
 				hkcu.SetValue("CurrentThreshold", txtCurrentThreshold.Text);
+				hkcu.Close();
 			}
 		}
 
@@ -331,7 +332,9 @@ namespace PowerGuard
 			}
 			else
 			{
-				prgBattLife.Value = (int)status.BatteryLifePercent;
+				// An unknown level (0xFF) leaves the bar empty; the text shows it as unknown.
+				prgBattLife.Value = status.BatteryLifePercent == (int)BATTERY_PERCENTAGE.BATTERY_PERCENTAGE_UNKNOWN ?
+					0 : (int)status.BatteryLifePercent;
 				txtBattRemaining.Text = ": " +
 					Battery.BatteryLifePercentToString(status) + "%";
 			}
@@ -1820,9 +1823,6 @@ namespace PowerGuard
 				// complete filename including params
 				string filename = destination;
       
-				// complete filename length
-				int nLength = destination.Length + parameters.Length + 1;
-      
 				if(quotes)
 				{
 					filename = "\"" + filename + "\"";
@@ -1835,6 +1835,9 @@ namespace PowerGuard
 						filename = filename +  " " + parameters;
 					}
 				}
+
+				// complete filename length, quotes and parameters included
+				int nLength = filename.Length;
 
 				FileStream files = shortCut != null?
 					new FileStream(shortCut, FileMode.Create, FileAccess.Write, FileShare.ReadWrite):

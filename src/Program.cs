@@ -8,7 +8,7 @@ namespace PowerGuard
         /// <summary>
         /// The main entry point for the application.
         /// </summary>
-        [MTAThread]
+        [STAThread]
         static void Main()
         {
             // Runs the form's message loop on this thread; Main returns only after the PowerGuard

@@ -76,6 +76,10 @@ namespace PowerGuard.Tests
             Assert.Equal(": 3950", Field<TextBox>(form, "txtBatteryVoltage").Text);
             Assert.Equal(": 25.3", Field<TextBox>(form, "txtTemperature").Text);
 
+            File.WriteAllText(m_strReadingFile, "BatteryLifePercent=255\n");
+            Assert.True(WaitFor(() => Field<TextBox>(form, "txtBattRemaining").Text == ": Unknown%"));
+            Assert.Equal(0, Field<ProgressBar>(form, "prgBattLife").Value);
+
             Click(form, "btnStart_Click");
             Assert.Equal("Not Monitoring", Field<StatusBar>(form, "statusBar").Text);
             Assert.Equal("Start Monitor", Field<Button>(form, "btnStart").Text);

@@ -63,7 +63,7 @@ namespace PowerGuard.Tests
             try
             {
                 Field<CheckBox>(form, "chkAutoStart").CheckState = CheckState.Checked;
-                Assert.Equal((strTarget.Length + 1) + "#" + strTarget, File.ReadAllText(strShortCut).TrimEnd());
+                Assert.Equal(strTarget.Length + "#" + strTarget, File.ReadAllText(strShortCut).TrimEnd());
 
                 Field<CheckBox>(form, "chkAutoStart").CheckState = CheckState.Unchecked;
                 Assert.False(File.Exists(strShortCut));
