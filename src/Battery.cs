@@ -183,9 +183,9 @@ namespace PowerGuard
         /// </summary>
         public static string BatteryTemperatureToString(SYSTEM_POWER_STATUS_EX2 status)
         {
-            float iTemp = (float)(status.BatteryTemperature);
-            iTemp *= (float)(0.1);
-            return(iTemp.ToString());
+            float fTemperature = status.BatteryTemperature;
+            fTemperature *= 0.1f;
+            return(fTemperature.ToString());
         }
         public static string BackupBatteryVoltageToString(SYSTEM_POWER_STATUS_EX2 status)
         {
