@@ -334,7 +334,7 @@ namespace PowerGuard
 			{
 				// An unknown level (0xFF) leaves the bar empty; the text shows it as unknown.
 				prgBattLife.Value = status.BatteryLifePercent == (int)BATTERY_PERCENTAGE.BATTERY_PERCENTAGE_UNKNOWN ?
-					0 : (int)status.BatteryLifePercent;
+					0 : status.BatteryLifePercent;
 				txtBattRemaining.Text = ": " +
 					Battery.BatteryLifePercentToString(status) + "%";
 			}
@@ -1069,8 +1069,8 @@ namespace PowerGuard
 				if (m_iTemperatureCounter < iMaxPoints)
 				{
 					PointF point = new PointF(
-						(float)0, 
-						(float) fTemperature);
+						0, 
+						fTemperature);
 					
 					if (cmbPrimaryY.SelectedIndex == 2)
 					{
@@ -1125,7 +1125,7 @@ namespace PowerGuard
 						}
 
 						dsTemperature.PointData[iMaxPoints - 1] = 
-							new PointF((float)0, fTemperature);
+							new PointF(0, fTemperature);
 					}
 
 					if (cmbSecondaryY.SelectedIndex == 2)
@@ -1145,7 +1145,7 @@ namespace PowerGuard
 						}
 
 						dsTemperature1.PointData[iMaxPoints - 1] = 
-							new PointF((float)0, fTemperature);
+							new PointF(0, fTemperature);
 					}
 				}
 			}
