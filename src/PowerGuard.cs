@@ -538,11 +538,9 @@ namespace PowerGuard
 		
 		private void SetUpdateFrequency()
 		{
-			uint iUpdateFreq = 0;
-
 			// The count comes from the selected item's text and is multiplied by 60 for minutes,
 			// e.g. "15" with minute(s) gives 900 seconds for the monitor.
-			iUpdateFreq = uint.Parse(
+			uint iUpdateFreq = uint.Parse(
 				cmbNumber.Items[cmbNumber.SelectedIndex].ToString());
 
 			//0: selected second(s)
@@ -711,7 +709,6 @@ namespace PowerGuard
 			int q;
 			int r;
 			int t;
-			int u;
 			
 			// max/min for all series
 			if (dsVoltage.Display == C1.Win.C1Chart.SeriesDisplayEnum.Show) 
@@ -789,7 +786,6 @@ namespace PowerGuard
 			int q;
 			int r;
 			int t;
-			int u;
 			
 			// max/min for all series
 			if (dsVoltage1.Display == C1.Win.C1Chart.SeriesDisplayEnum.Show) 
@@ -867,11 +863,9 @@ namespace PowerGuard
 			// end.
 			c1BatteryChart.Repaint = false;
 
-			int iUpdateFreq = 0;
-			
 			// X shifts use the number as shown, in the same unit as the axis label, not the
 			// seconds value given to the monitor.
-			iUpdateFreq = int.Parse(
+			int iUpdateFreq = int.Parse(
 				cmbNumber.Items[cmbNumber.SelectedIndex].ToString());
 
 			// The mutex is shared with ChangeCurrentSigns, so current points are not negated while
